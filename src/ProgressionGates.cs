@@ -171,13 +171,14 @@ namespace PluginTemplate
                     case (7, _): // martian madness
                         activeEngagement = Engagements.MartianMadness;
                         break;
-                    // Any other invasion type ends the whole handler here. That skips the
-                    // WorldInfo sync below, even when an event earlier in this tick was stopped.
+                    // Any other invasion type is not gated: only this check is skipped, and the
+                    // WorldInfo sync below still covers events stopped earlier in this tick.
                     default:
-                        return;
+                        activeEngagement = Engagements.UnusedOrError;
+                        break;
                 }
 
-                if (!Gates[activeEngagement].AllowedToSpawn)
+                if (activeEngagement != Engagements.UnusedOrError && !Gates[activeEngagement].AllowedToSpawn)
                 {
                     // Clearing both type and size ends the invasion. The WorldInfo packet below
                     // then carries the change to clients.
@@ -454,9 +455,9 @@ namespace PluginTemplate
                             args.Player.SendErrorMessage("Usage: /pgate resetoverride <engagement>");
                             break;
                         }
-                        // Unlike lock, unlock and check, this path does not reject UnusedOrError
-                        // before the Gates lookup.
-                        if (Enum.TryParse(args.Parameters[1], true, out Engagements eventOver))
+                        // As with lock, unlock and check, UnusedOrError is rejected so it never
+                        // reaches Gates.
+                        if (Enum.TryParse(args.Parameters[1], true, out Engagements eventOver) && eventOver != Engagements.UnusedOrError)
                         {
                             Gates[eventOver].OverrideAllowance(null);
                             args.Player.SendSuccessMessage($"[{eventOver}] override has been reset.");

@@ -1,3 +1,5 @@
+using Terraria;
+
 namespace PluginTemplate.Tests;
 
 /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
@@ -10,12 +12,26 @@ public class RuleTests
     {
         using var host = new Host();
 
-        foreach (string option in new[] { "lock", "unlock", "check" })
+        foreach (string option in new[] { "lock", "unlock", "check", "ro" })
         {
             Assert.Contains(InvalidEngagement, host.Run($"/pgate {option} Nope"));
-            Assert.Contains(InvalidEngagement, host.Run($"/pgate {option} UnusedOrError"));
+            Assert.Equal($"to Player {InvalidEngagement}\n", host.Run($"/pgate {option} UnusedOrError"));
         }
-        Assert.Contains(InvalidEngagement, host.Run("/pgate ro Nope"));
+    }
+
+    [Fact]
+    public void UnmappedInvasion_SkipsOnlyItsOwnGateAndTheWorldSyncStillGoesOut()
+    {
+        using var host = new Host();
+        Main.bloodMoon = true;
+        Main.invasionType = 9;
+
+        string told = host.Tick();
+
+        Assert.Contains("to All [plain]: Event 'BloodMoon' is currently disabled.", told);
+        Assert.Contains("to All [packet]: WorldInfo", told);
+        Assert.Equal(9, Main.invasionType);
+        Assert.Equal("", host.Tick());
     }
 
     [Fact]
