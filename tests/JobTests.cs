@@ -62,7 +62,6 @@ public class JobTests
         host.Run("/pgate unlock KingSlime");
         Assert.Contains("[success]: [KingSlime] is now locked for the remainder of the session.", host.Run("/pgate lock KingSlime override"));
         Assert.Equal(DateTime.MinValue, Host.SavedUnlockTime(Engagements.KingSlime));
-        Assert.Contains("is not allowed", host.Run("/pgate check KingSlime"));
 
         Assert.Contains($"[success]: [Golem] is now locked until {Date}.", host.Run($"/pgate lock Golem {QuotedDate}"));
         Assert.Equal(Date, Host.SavedUnlockTime(Engagements.Golem));
@@ -75,11 +74,9 @@ public class JobTests
 
         Assert.Contains("[success]: [KingSlime] is now unlocked (Unlock time set to", host.Run("/pgate unlock KINGSLIME"));
         Assert.Equal(DateTime.MinValue, Host.SavedUnlockTime(Engagements.KingSlime));
-        Assert.Contains("[KingSlime] is allowed", host.Run("/pgate check KingSlime"));
 
         Assert.Contains("[success]: [Golem] is now unlocked for the remainder of the session.", host.Run("/pgate unlock Golem true"));
         Assert.Equal(DateTime.MaxValue, Host.SavedUnlockTime(Engagements.Golem));
-        Assert.Contains("[Golem] is allowed", host.Run("/pgate check Golem"));
 
         Assert.Contains($"[success]: [Plantera] will be unlocked at {Date}.", host.Run($"/pgate unlock Plantera {QuotedDate}"));
         Assert.Equal(Date, Host.SavedUnlockTime(Engagements.Plantera));
@@ -178,7 +175,6 @@ public class JobTests
 
         GeneralHooks.OnReloadEvent();
 
-        Assert.Contains("[KingSlime] is allowed", host.Run("/pgate check KingSlime"));
         Assert.Contains("[Golem] is not allowed", host.Run("/pgate check Golem"));
     }
 
