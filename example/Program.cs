@@ -42,8 +42,8 @@ while ((line = Console.ReadLine()) != null)
         (Main.pumpkinMoon, "pumpkinmoon"), (Main.eclipse, "eclipse"), (NPC.MoonLordCountdown > 0, "moonlord"),
         (NPC.LunarApocalypseIsUp, "lunar events"), (DD2Event.Ongoing, "oldonesarmy"),
         (Main.invasionType > 0, $"invasion {Main.invasionType}"),
-    }.Where(e => e.Item1).Select(e => e.Item2);
-    Console.WriteLine($"Active events: {(active.Any() ? string.Join(", ", active) : "none")}");
+    }.Where(e => e.Item1).Select(e => e.Item2).ToList();
+    Console.WriteLine($"Active events: {(active.Count > 0 ? string.Join(", ", active) : "none")}");
 }
 plugin.Dispose();
 
