@@ -18,13 +18,15 @@ namespace PluginTemplate
         internal static void Load() {
             if (File.Exists(ConfigFile)) {
                 try {
-                    // Only UnlockTime is written per gate, so overrides never survive a reload. A
-                    // key missing from the file is not filled in, and a later Gates lookup on that
-                    // key throws.
+                    // Only UnlockTime is written per gate, so overrides never survive a reload. The
+                    // gates are rebuilt from the saved times so each knows its engagement, and an
+                    // engagement missing from the file starts locked with no date.
                     Dictionary<Engagements, EngagementGate>? config = JsonConvert.DeserializeObject<Dictionary<Engagements, EngagementGate>>(File.ReadAllText(ConfigFile));
                     if (config != null)
                     {
-                        ProgressionGates.Gates = config;
+                        ProgressionGates.Gates = Enum.GetValues<Engagements>()
+                        .Where(e => e != Engagements.UnusedOrError)
+                        .ToDictionary(e => e, e => new EngagementGate(e, config.TryGetValue(e, out EngagementGate? gate) ? gate.UnlockTime : DateTime.MaxValue));
                         return;
                     }
                 }catch (Exception ex)

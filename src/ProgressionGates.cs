@@ -143,8 +143,8 @@ namespace PluginTemplate
             #endregion // Events
 
             #region Invasions
-            // Invasion types 4–6 are mapped onto the same gates as the moon and eclipse flags
-            // above, so one gate covers both ways those events show up.
+            // Invasion types 5 and 6 are mapped onto the same gates as the frost moon and eclipse
+            // flags above, so one gate covers both ways those events show up.
             if (Main.invasionType > 0) //we're on the invasion train
             {
 
@@ -159,8 +159,8 @@ namespace PluginTemplate
                     case (3, _): // pirate invasion
                         activeEngagement = Engagements.PirateInvasion;
                         break;
-                    case (4, _): // pumpkin moon
-                        activeEngagement = Engagements.PumpkinMoon;
+                    case (4, _): // martian madness
+                        activeEngagement = Engagements.MartianMadness;
                         break;
                     case (5, _): // frost moon
                         activeEngagement = Engagements.FrostMoon;

@@ -15,12 +15,17 @@ public class JobTests
     [Fact]
     public void Load_WithNoFile_LocksEveryGateWithNoDateAndWritesTheFile()
     {
-        using var host = new Host();
+        using (var host = new Host())
+        {
+            var gates = JObject.Parse(File.ReadAllText(Host.GateFile)).Properties().ToList();
+            Assert.Equal(Enum.GetNames<Engagements>().Skip(1), gates.Select(p => p.Name));
+            Assert.All(gates, p => Assert.Equal(DateTime.MaxValue, (DateTime)p.Value["UnlockTime"]!));
+            Assert.Contains("[error]: [KingSlime] is not allowed", host.Run("/pgate check KingSlime"));
+        }
 
-        var gates = JObject.Parse(File.ReadAllText(Host.GateFile)).Properties().ToList();
-        Assert.Equal(Enum.GetNames<Engagements>().Skip(1), gates.Select(p => p.Name));
-        Assert.All(gates, p => Assert.Equal(DateTime.MaxValue, (DateTime)p.Value["UnlockTime"]!));
-        Assert.Contains("[error]: [KingSlime] is not allowed", host.Run("/pgate check KingSlime"));
+        using var partial = new Host("""{ "Golem": { "UnlockTime": "0001-01-01T00:00:00" } }""");
+        Assert.Contains("[success]: [Golem] is allowed", partial.Run("/pgate check Golem"));
+        Assert.Contains("[error]: [KingSlime] is not allowed", partial.Run("/pgate check KingSlime"));
     }
 
     [Fact]
@@ -150,7 +155,7 @@ public class JobTests
         Assert.Contains("to All [packet]: MoonLordCountdown", told);
         Assert.Single(told.Split('\n'), line => line.StartsWith("to All [packet]: WorldInfo"));
 
-        var invasions = new[] { "GoblinArmy", "FrostLegion", "PirateInvasion", "PumpkinMoon", "FrostMoon", "SolarEclipse", "MartianMadness" };
+        var invasions = new[] { "GoblinArmy", "FrostLegion", "PirateInvasion", "MartianMadness", "FrostMoon", "SolarEclipse", "MartianMadness" };
         for (int type = 1; type <= 7; type++)
         {
             Main.invasionType = type;
