@@ -235,73 +235,73 @@ namespace PluginTemplate
                 return;
             }
             string red = "[c/ff0000:", red_endl = "]", green = "[c/00ff00:", green_endl = "]";
-            bool L = args.Player.IsLoggedIn;
+            bool loggedIn = args.Player.IsLoggedIn;
             // Chat color and item tags are only used for logged-in players. Everyone else gets
             // plain text.
-            if (!L)
+            if (!loggedIn)
             {
                 red = string.Empty;
                 red_endl = string.Empty;
                 green = string.Empty;
                 green_endl = string.Empty;
             }
-            var S = new System.Text.StringBuilder();
+            var stateText = new System.Text.StringBuilder();
             AppendEvent(Engagements.BloodMoon, "Blood Moon", "4271");
             AppendEvent(Engagements.SlimeRain, "Slime Rain", "23"); //it's a boss, but it's a weather event so
             AppendEvent(Engagements.KingSlime, "King Slime", "2489");
             AppendEvent(Engagements.EyeOfCthulhu, "Eye of Cthulhu", "1360");
             AppendEvent(Engagements.GoblinArmy, "Goblin Army", "361");
-            S.Append("\n");
+            stateText.Append("\n");
             AppendEvent(Engagements.EaterOfWorlds, "Eater of Worlds", "1361");
             AppendEvent(Engagements.BrainOfCthulhu, "Brain of Cthulhu", "1362");
             AppendEvent(Engagements.OldOnesArmy, "Old One's Army", "3828");
             AppendEvent(Engagements.QueenBee, "Queen Bee", "1364");
             AppendEvent(Engagements.Deerclops, "Deerclops","5108");
             AppendEvent(Engagements.Skeletron, "Skeletron", "1363");
-            S.Append("\n");
+            stateText.Append("\n");
             AppendEvent(Engagements.WallOfFlesh, "Wall of Flesh", "1365");
             AppendEvent(Engagements.FrostLegion, "Frost Legion", "602");
             AppendEvent(Engagements.PirateInvasion, "Pirate Invasion", "1315");
             AppendEvent(Engagements.QueenSlime, "Queen Slime", "4958");
-            S.Append("\n");
+            stateText.Append("\n");
             AppendEvent(Engagements.Destroyer, "The Destroyer", "1366");
             AppendEvent(Engagements.Twins, "The Twins", "2106");
             AppendEvent(Engagements.SkeletronPrime, "Skeletron Prime", "1367");
             AppendEvent(Engagements.SolarEclipse, "Solar Eclipse", "2767");
-            S.Append("\n");
+            stateText.Append("\n");
             AppendEvent(Engagements.Plantera, "Plantera", "1370");
             AppendEvent(Engagements.PumpkinMoon, "Pumpkin Moon", "1844");
             AppendEvent(Engagements.FrostMoon, "Frost Moon", "1958");
             AppendEvent(Engagements.DukeFishron, "Duke Fishron", "2589");
             AppendEvent(Engagements.EmpressOfLight, "Empress of Light", "4783");
-            S.Append("\n");
+            stateText.Append("\n");
             AppendEvent(Engagements.Golem, "Golem", "1371");
             AppendEvent(Engagements.MartianMadness, "Martian Madness", "3358");
             AppendEvent(Engagements.LunaticCultist, "Lunatic Cultist", "3357");
             AppendEvent(Engagements.LunarPillars, "Lunar Pillars", "3572");
             AppendEvent(Engagements.MoonLord, "Moon Lord", "3595");
             args.Player.SendInfoMessage($"[i:367]World Progression State[i:1513]  (Locked = unable to encounter at this moment, but will be unlocked in the future; Unlocked = free to encounter right now).");
-            args.Player.SendInfoMessage(S.ToString());
+            args.Player.SendInfoMessage(stateText.ToString());
             
-            // Local helper that writes into S and reads the color strings and login flag from the
-            // enclosing method. It must stay after their setup. Each entry ends with " | ".
+            // Local helper that writes into stateText and reads the color strings and login flag from
+            // the enclosing method. It must stay after their setup. Each entry ends with " | ".
             void AppendEvent(Engagements eventType, string name, string icon)
             {
                 if (Gates[eventType].AllowedToSpawn)
                 {
-                    S.Append($"{((L) ? "[i:" + icon + "]" : string.Empty)}{green}{name}: Unlocked.{green_endl}");
+                    stateText.Append($"{(loggedIn ? "[i:" + icon + "]" : string.Empty)}{green}{name}: Unlocked.{green_endl}");
                 }
                 else
                 {
-                    S.Append($"{((L) ? "[i:" + icon + "]" : string.Empty)}{red}{name}: Locked");
+                    stateText.Append($"{(loggedIn ? "[i:" + icon + "]" : string.Empty)}{red}{name}: Locked");
                     // MaxValue means "locked with no date", so no date is shown for it.
-                    if (Gates[eventType].UnlockTime != System.DateTime.MaxValue)
+                    if (Gates[eventType].UnlockTime != DateTime.MaxValue)
                     {
-                        S.Append($" (Unlock Date: {Gates[eventType].UnlockTime})");
+                        stateText.Append($" (Unlock Date: {Gates[eventType].UnlockTime})");
                     }
-                    S.Append($".{red_endl}");
+                    stateText.Append($".{red_endl}");
                 }
-                S.Append(" | ");
+                stateText.Append(" | ");
             }
         }
         /// <summary>
