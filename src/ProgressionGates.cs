@@ -374,28 +374,28 @@ namespace PluginTemplate
                             args.Player.SendErrorMessage("Usage: /pgate unlock <engagement> [override/DateTime]. If override is used, the change is temporary. If DateTime is used, it sets the unlock time.");
                             break;
                         }
-                        if (Enum.TryParse(args.Parameters[1], true, out Engagements engagementtwo) && engagementtwo != Engagements.UnusedOrError)
+                        if (Enum.TryParse(args.Parameters[1], true, out Engagements unlockEngagement) && unlockEngagement != Engagements.UnusedOrError)
                         {
                             if (args.Parameters.Count == 2)
                             {
                                 // MinValue means every current time is past the unlock time, so
                                 // the gate opens right away and stays open.
-                                Gates[engagementtwo].SetUnlockTime(DateTime.MinValue);
+                                Gates[unlockEngagement].SetUnlockTime(DateTime.MinValue);
                                 Config.SaveConfig();
-                                args.Player.SendSuccessMessage($"[{engagementtwo}] is now unlocked (Unlock time set to {Gates[engagementtwo].UnlockTime}).");
+                                args.Player.SendSuccessMessage($"[{unlockEngagement}] is now unlocked (Unlock time set to {Gates[unlockEngagement].UnlockTime}).");
                             }
                             else if (args.Parameters.Count >= 3)
                             {
                                 if (args.Parameters[2].ToLower() == "true" || args.Parameters[2].ToLower() == "override")
                                 {
-                                    Gates[engagementtwo].OverrideAllowance(true);
-                                    args.Player.SendSuccessMessage($"[{engagementtwo}] is now unlocked for the remainder of the session.");
+                                    Gates[unlockEngagement].OverrideAllowance(true);
+                                    args.Player.SendSuccessMessage($"[{unlockEngagement}] is now unlocked for the remainder of the session.");
                                 }
                                 else if (DateTime.TryParse(args.Parameters[2], out DateTime unlockTime))
                                 {
-                                    Gates[engagementtwo].SetUnlockTime(unlockTime);
+                                    Gates[unlockEngagement].SetUnlockTime(unlockTime);
                                     Config.SaveConfig();
-                                    args.Player.SendSuccessMessage($"[{engagementtwo}] will be unlocked at {unlockTime}.");
+                                    args.Player.SendSuccessMessage($"[{unlockEngagement}] will be unlocked at {unlockTime}.");
                                 }
                                 else
                                 {
