@@ -422,11 +422,11 @@ namespace PluginTemplate
                             {
                                 // Shows "N/A" when no override is set, otherwise the override's
                                 // true or false value.
-                                args.Player.SendSuccessMessage($"[{eventCheck}] is allowed (Unlock Time: {Gates[eventCheck].UnlockTime}) [Override : {(!(Gates[eventCheck].GetOverrideStatus() != null) ? "N/A" : Gates[eventCheck].GetOverrideStatus())}].");
+                                args.Player.SendSuccessMessage($"[{eventCheck}] is allowed (Unlock Time: {Gates[eventCheck].UnlockTime}) [Override : {(Gates[eventCheck].GetOverrideStatus() == null ? "N/A" : Gates[eventCheck].GetOverrideStatus())}].");
                             }
                             else
                             {
-                                args.Player.SendErrorMessage($"[{eventCheck}] is not allowed (Unlock Time: {Gates[eventCheck].UnlockTime}) [Override : {(!(Gates[eventCheck].GetOverrideStatus() != null) ? "N/A" : Gates[eventCheck].GetOverrideStatus())}].");
+                                args.Player.SendErrorMessage($"[{eventCheck}] is not allowed (Unlock Time: {Gates[eventCheck].UnlockTime}) [Override : {(Gates[eventCheck].GetOverrideStatus() == null ? "N/A" : Gates[eventCheck].GetOverrideStatus())}].");
                             }
                         }
                         else if (args.Parameters[1].ToLower() == "all")
@@ -435,11 +435,11 @@ namespace PluginTemplate
                             {
                                 if (pair.Value.AllowedToSpawn)
                                 {
-                                    args.Player.SendSuccessMessage($"[{pair.Key}] is allowed (Unlock Time: {pair.Value.UnlockTime}) [Override : {(!(pair.Value.GetOverrideStatus() != null) ? "N/A":pair.Value.GetOverrideStatus())}].");
+                                    args.Player.SendSuccessMessage($"[{pair.Key}] is allowed (Unlock Time: {pair.Value.UnlockTime}) [Override : {(pair.Value.GetOverrideStatus() == null ? "N/A":pair.Value.GetOverrideStatus())}].");
                                 }
                                 else
                                 {
-                                    args.Player.SendErrorMessage($"[{pair.Key}] is not allowed (Unlock Time: {pair.Value.UnlockTime}) [Override : {(!(pair.Value.GetOverrideStatus() != null) ? "N/A" : pair.Value.GetOverrideStatus())}].");
+                                    args.Player.SendErrorMessage($"[{pair.Key}] is not allowed (Unlock Time: {pair.Value.UnlockTime}) [Override : {(pair.Value.GetOverrideStatus() == null ? "N/A" : pair.Value.GetOverrideStatus())}].");
                                 }
                             }
                         }
