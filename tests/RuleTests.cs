@@ -2,7 +2,7 @@ using Terraria;
 
 namespace PluginTemplate.Tests;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that the features rest on.</summary>
 public class RuleTests
 {
     private const string InvalidEngagement = "[error]: Invalid engagement. Type /pgate list for a list of valid Engagement types.";

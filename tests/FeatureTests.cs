@@ -6,8 +6,8 @@ using TShockAPI.Hooks;
 
 namespace PluginTemplate.Tests;
 
-/// <summary>One test a job, driving the plug-in as the host does.</summary>
-public class JobTests
+/// <summary>One test for each thing the plug-in does, driving it as the host does.</summary>
+public class FeatureTests
 {
     private static readonly DateTime Date = new(2031, 2, 3, 4, 5, 0);
     private const string QuotedDate = "\"2031-02-03 04:05\"";
